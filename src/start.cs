@@ -61,7 +61,7 @@ public class start : MonoBehaviour
 		float i = 0.0f;
 		// Lerp factor grows by deltaTime/time per frame, so the move takes about time seconds; a
 		// zero time gives an infinite rate and ends on the first frame.
-		float rate = (float)1 / time;
+		float rate = 1 / time;
 
 		while (i < 1.0f)
 		{
@@ -73,7 +73,7 @@ public class start : MonoBehaviour
 
 	public virtual void skip()
 	{
-		pos = (npos = 0);
+		pos = npos = 0;
 		UnityEngine.Object.Destroy(this.os.gameObject);
 		UnityEngine.Object.Destroy(this.sk.gameObject);
 		this.audio.Play();
@@ -83,16 +83,16 @@ public class start : MonoBehaviour
 	{
 		// p is 1 while running, so a call with p at 1 freezes time and the button then offers
 		// "play".
-		if ((double)this.p == 1.0)
+		if (this.p == 1)
 		{
 			this.p = 0;
-			Time.timeScale = (float)0;
+			Time.timeScale = 0;
 			this.pa.text = "play";
 		}
 		else
 		{
 			this.p = 1;
-			Time.timeScale = (float)1;
+			Time.timeScale = 1;
 			this.pa.text = "pause";
 		}
 	}
@@ -100,25 +100,25 @@ public class start : MonoBehaviour
 	public virtual void Start()
 	{
 		this.p = 1;
-		pos = (npos = -1);
+		pos = npos = -1;
 		this.cam.transform.animation.Play("cs");
 		StartCoroutine_Auto(lion());
 	}
 
 	public virtual IEnumerator lion()
 	{
-		yield return new WaitForSeconds((float)19);
+		yield return new WaitForSeconds(19);
 		// Only acts if the intro was not skipped; skip() already set pos to 0 and destroyed os and
 		// sk, so running this again would touch destroyed objects.
-		if ((float)pos < 0.0f)
+		if (pos < 0)
 		{
 			this.a2.transform.animation.CrossFade("Attack_Start");
 			this.audio.PlayOneShot(this.roar);
-			yield return new WaitForSeconds((float)1);
+			yield return new WaitForSeconds(1);
 			// Checked again after the one-second roar because skip may be tapped during it.
-			if ((float)pos < 0.0f)
+			if (pos < 0)
 			{
-				pos = (npos = 0);
+				pos = npos = 0;
 				UnityEngine.Object.Destroy(this.os.gameObject);
 				this.audio.Play();
 				UnityEngine.Object.Destroy(this.sk.gameObject);
@@ -131,17 +131,17 @@ public class start : MonoBehaviour
 		// pos/npos pair is the state machine: -1/-1 intro, 0/0 resets to the menu, then npos 20
 		// waits for a tap, 1/1 starts the run, 1/3 runs, 2/2 shows results, 2/11 waits for a tap
 		// to go home.
-		if ((double)pos == 0.0 && (double)npos == 0.0)
+		if (pos == 0 && npos == 0)
 		{
 			this.t.active = true;
 			this.c = 0;
 			npos = 20;
-			this.bige.transform.localPosition = new Vector3((float)0, (float)0, (float)0);
-			this.bige.transform.localRotation = Quaternion.Euler((float)0, (float)0, (float)0);
+			this.bige.transform.localPosition = new Vector3(0, 0, 0);
+			this.bige.transform.localRotation = Quaternion.Euler(0, 0, 0);
 			this.king.transform.animation.CrossFade("idle");
-			this.transform.position = new Vector3((float)0, (float)0, (float)0);
+			this.transform.position = new Vector3(0, 0, 0);
 			this.cam.transform.animation.Play("cam");
-			this.highscore.text = (((string)"HighScore : ") + (object)PlayerPrefs.GetInt("Ghs", 0));
+			this.highscore.text = "HighScore : " + PlayerPrefs.GetInt("Ghs", 0);
 			this.tap.text = "Tap To Play";
 			this.tap.active = true;
 			this.highscore.active = true;
@@ -151,7 +151,7 @@ public class start : MonoBehaviour
 			speed = 15;
 		}
 
-		if (Input.touchCount > 0 && (double)npos == 20.0)
+		if (Input.touchCount > 0 && npos == 20)
 		{
 			Touch f = Input.touches[0];
 			if (f.phase == UnityEngine.TouchPhase.Began)
@@ -170,15 +170,15 @@ public class start : MonoBehaviour
 			}
 		}
 
-		if ((double)pos == 1.0)
+		if (pos == 1)
 		{
-			if ((double)npos == 1.0)
+			if (npos == 1)
 			{
 				this.t.active = false;
 				this.sword.active = false;
 				this.cam.transform.animation.Stop();
-				this.cam.transform.localPosition = new Vector3((float)0, (float)4, (float)-4);
-				this.cam.transform.localRotation = Quaternion.Euler((float)15, (float)0, (float)0);
+				this.cam.transform.localPosition = new Vector3(0, 4, -4);
+				this.cam.transform.localRotation = Quaternion.Euler(15, 0, 0);
 				this.king.transform.animation.CrossFade("run B");
 				this.tap.active = false;
 				this.highscore.active = false;
@@ -189,25 +189,25 @@ public class start : MonoBehaviour
 			}
 			// Every 100 units of z raises speed by one, capped at 30; e.g. at z=250 n is 2, so if
 			// c was 1 speed goes up once and c becomes 2.
-			this.n = (int)((double)this.transform.position.z / 100);
-			if ((double)this.n > (double)this.c && speed < 30)
+			this.n = (int)(this.transform.position.z / 100);
+			if (this.n > this.c && speed < 30)
 			{
 				this.c = this.n;
 				speed++;
 			}
-			this.transform.Translate(Vector3.forward * Time.deltaTime * (float)speed);
-			this.score.text = (((string)"score : ") + (object)(int)this.transform.position.z);
-			this.hs = (float)((int)this.transform.position.z);
+			this.transform.Translate(Vector3.forward * Time.deltaTime * speed);
+			this.score.text = "score : " + (int)this.transform.position.z;
+			this.hs = (int)this.transform.position.z;
 		}
 
-		if ((double)pos == 2.0)
+		if (pos == 2)
 		{
-			if ((double)npos == 2.0)
+			if (npos == 2)
 			{
 				this.highscore.active = true;
 				this.score.active = false;
 				this.sc.active = false;
-				this.highscore.text = (((string)" score : ") + (object)this.hs);
+				this.highscore.text = " score : " + this.hs;
 				// Only a higher score overwrites the saved best under key "Ghs".
 				if (PlayerPrefs.GetInt("Ghs", 0) < (int)this.hs)
 				{
@@ -217,10 +217,9 @@ public class start : MonoBehaviour
 				this.tap.active = true;
 				npos = 11;
 			}
-			if (Input.touchCount > 0 && (double)npos == 11.0)
+			if (Input.touchCount > 0 && npos == 11)
 			{
-				Touch t = Input.touches[0];
-				if (t.phase == UnityEngine.TouchPhase.Began)
+				if (Input.touches[0].phase == TouchPhase.Began)
 				{
 					npos = 0;
 					pos = 0;
