@@ -457,9 +457,3 @@ namespace UnityEngine.UI
 		public string text;
 	}
 }
-
-// start.cs names this namespace; nothing in it is called.
-namespace UnityScript.Lang
-{
-	static class unused { }
-}
