@@ -10,8 +10,4 @@ public class barrel : UnityEngine.MonoBehaviour
         // Moves along local forward at 2 units per second, regardless of frame rate.
         this.transform.Translate(UnityEngine.Vector3.forward * UnityEngine.Time.deltaTime * 2);
     }
-
-    public virtual void Main()
-    {
-    }
 }

@@ -6,17 +6,14 @@ using UnityEngine.UI;
 [Serializable]
 public class start : MonoBehaviour
 {
-	[NonSerialized]
 	public static int pos = 0;
 
-	[NonSerialized]
 	public static int npos = 0;
 
 	public int p = 0;
 
 	public TextMesh tap = null;
 
-	[NonSerialized]
 	public static int speed;
 
 	public TextMesh score = null;
@@ -225,9 +222,5 @@ public class start : MonoBehaviour
 				}
 			}
 		}
-	}
-
-	public new virtual void Main()
-	{
 	}
 }
