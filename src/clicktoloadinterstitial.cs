@@ -1,10 +1,10 @@
 public class clicktoloadinterstitial : UnityEngine.MonoBehaviour {
-	private AdmobVNTIS_Interstitial x;
+	private AdmobVNTIS_Interstitial interstitial;
 	private int i = 1;
 
 	// Use this for initialization
 	private void Start () {
-		x = (AdmobVNTIS_Interstitial)UnityEngine.GameObject.Find("AdmobVNTISInterstitialObject").GetComponent("AdmobVNTIS_Interstitial");
+		interstitial = (AdmobVNTIS_Interstitial)UnityEngine.GameObject.Find("AdmobVNTISInterstitialObject").GetComponent("AdmobVNTIS_Interstitial");
 	}
 
 	
@@ -13,7 +13,7 @@ public class clicktoloadinterstitial : UnityEngine.MonoBehaviour {
 		if(start.pos == 0 && i == 1){
 			// Integers 0-99, so below 80 is an 80% chance.
 			if(UnityEngine.Random.Range(0, 100) < 80){ 
-				x.showInterstitial();
+				interstitial.showInterstitial();
 			}
 			// Advances even when no ad showed, so each visit rolls only once.
 			i++;
