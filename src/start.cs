@@ -150,7 +150,7 @@ public class start : MonoBehaviour
 		if (Input.touchCount > 0 && npos == 20)
 		{
 			Touch f = Input.touches[0];
-			if (f.phase == UnityEngine.TouchPhase.Began)
+			if (f.phase == TouchPhase.Began)
 			{
 				// Taps on the lower two thirds start the run; higher taps open the store page, so
 				// the top of the screen acts as a store button while the menu shows.
